@@ -195,13 +195,10 @@ public class GUIManager : MonoBehaviour
 		timeOverPanel.SetActive(true);
 	}
 
-	/// <summary>
-	/// The pause flag is not cleared, so after Resume the next Paused call unpauses instead of
-	/// pausing.
-	/// </summary>
 	public void Resume()
 	{
 		gamePausedPanel.SetActive(false);
+		pause = false;
 		once = true;
 		Time.timeScale = 1;
 	}

@@ -15,7 +15,7 @@ public class LevelIconController2 : MonoBehaviour
 	
 	void Start () 
 	{
-		n = PlayerPrefs.GetInt("JeepDesertLevelCompleted",1);
+		n = PlayerPrefs.GetInt(PlayerPrefs.GetInt("ModeVal") == 2 ? "CheckpointLevelCompleted" : "CircleLevelCompleted",1);
 		
 		if(level <= n)
 		{
