@@ -195,7 +195,7 @@ public static class Host
 		void Set(string field, object value) => typeof(T).GetField(field).SetValue(manager, value);
 		var music = g.AddComponent<AudioSource>();
 		music.clip = new AudioClip { name = "gamePlay" };
-		music.loop = music.isPlaying = true;
+		music.loop = true;
 		Set("gamePlay", music.clip);
 		Set("levelComplete", new AudioClip { name = "levelComplete" });
 		foreach (var name in new[] { "turbo", "sound", "headLight" })
