@@ -26,10 +26,14 @@ public static class Host
 		}
 	}
 
-	public static string Run(string line)
+	static Host()
 	{
 		Engine.scenes = new[] { "MainMenu", "JeepLevel", "DesertLevel" };
 		Engine.build = Build;
+	}
+
+	public static string Run(string line)
+	{
 		var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0)
 		{
