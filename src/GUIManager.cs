@@ -35,9 +35,9 @@ public class GUIManager : MonoBehaviour
 	bool hLight;
 	bool pause; 
 	
-	int jlc;
+	int jeepLevelCompleted;
 	
-	int sjl;
+	int startJeepLevel;
 	
 	GameObject audioCnt;
 	
@@ -67,8 +67,8 @@ public class GUIManager : MonoBehaviour
 		
 		turbo.GetComponent<Image>().sprite = turbo1;
 		
-		jlc = PlayerPrefs.GetInt("JeepLevelCompleted",1);
-		sjl = PlayerPrefs.GetInt("StartJeepLevel",1);
+		jeepLevelCompleted = PlayerPrefs.GetInt("JeepLevelCompleted",1);
+		startJeepLevel = PlayerPrefs.GetInt("StartJeepLevel",1);
 		
 		
 		once = true;
@@ -165,9 +165,9 @@ public class GUIManager : MonoBehaviour
 		Time.timeScale = 0;
 		// Saved only when the level just played is the furthest reached, so replaying an earlier
 		// level never lowers progress.
-		if(jlc <= sjl)
+		if(jeepLevelCompleted <= startJeepLevel)
 		{
-			PlayerPrefs.SetInt("JeepLevelCompleted",sjl+1);
+			PlayerPrefs.SetInt("JeepLevelCompleted",startJeepLevel+1);
 		}
 		levelCompletePanel.SetActive(true);
 	}

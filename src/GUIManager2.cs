@@ -37,10 +37,10 @@ public class GUIManager2 : MonoBehaviour
 	bool hLight;
 	bool pause; 
 	
-	int jlc;
+	int circleLevelCompleted;
 	
-	int jjj;
-	int sjl;
+	int checkpointLevelCompleted;
+	int startJeepDesertLevel;
 	int sss;
 	
 	GameObject audioCnt;
@@ -72,10 +72,10 @@ public class GUIManager2 : MonoBehaviour
 		turbo.GetComponent<Image>().sprite = turbo1;
 		
 		// Progress defaults to 1, so the first level counts as reached before any save.
-		jjj = PlayerPrefs.GetInt("CheckpointLevelCompleted",1);
+		checkpointLevelCompleted = PlayerPrefs.GetInt("CheckpointLevelCompleted",1);
 		
-		jlc = PlayerPrefs.GetInt("CircleLevelCompleted",1);
-		sjl = PlayerPrefs.GetInt("StartJeepDesertLevel",1);
+		circleLevelCompleted = PlayerPrefs.GetInt("CircleLevelCompleted",1);
+		startJeepDesertLevel = PlayerPrefs.GetInt("StartJeepDesertLevel",1);
 		
 		
 		once = true;
@@ -210,14 +210,14 @@ public class GUIManager2 : MonoBehaviour
 		timeScaleHalf();
 		GUIPlayModeCanvas.SetActive(false);
 		// Progress is saved only when the level just played is the furthest reached, so replaying
-		// an earlier level never lowers the stored value. With sjl 3 and 3 stored, 4 is written.
-		if(jlc <= sjl && PlayerPrefs.GetInt("ModeVal") == 1)
+		// an earlier level never lowers the stored value. With level 3 started and 3 stored, 4 is written.
+		if(circleLevelCompleted <= startJeepDesertLevel && PlayerPrefs.GetInt("ModeVal") == 1)
 		{
-			PlayerPrefs.SetInt("CircleLevelCompleted",sjl+1);
+			PlayerPrefs.SetInt("CircleLevelCompleted",startJeepDesertLevel+1);
 		}
-		if(jjj <= sjl && PlayerPrefs.GetInt("ModeVal") == 2)
+		if(checkpointLevelCompleted <= startJeepDesertLevel && PlayerPrefs.GetInt("ModeVal") == 2)
 		{
-			PlayerPrefs.SetInt("CheckpointLevelCompleted",sjl+1);
+			PlayerPrefs.SetInt("CheckpointLevelCompleted",startJeepDesertLevel+1);
 		}
 		levelCompletePanel.SetActive(true);
 	}
