@@ -161,7 +161,7 @@ public class GUIManager2 : MonoBehaviour
 			GUIPlayModeCanvas.SetActive(false);
 			// Slowed to 0.2 rather than stopped, so the scene keeps moving slowly behind the
 			// panel.
-			timeScaleHalf();
+			timeScaleSlow();
 			if(once)
 			{
 				
@@ -207,7 +207,7 @@ public class GUIManager2 : MonoBehaviour
 	
 	void LevelCompleteWait()
 	{
-		timeScaleHalf();
+		timeScaleSlow();
 		GUIPlayModeCanvas.SetActive(false);
 		// Progress is saved only when the level just played is the furthest reached, so replaying
 		// an earlier level never lowers the stored value. With level 3 started and 3 stored, 4 is written.
@@ -233,7 +233,7 @@ public class GUIManager2 : MonoBehaviour
 	
 	void GameOverWait()
 	{
-		timeScaleHalf();
+		timeScaleSlow();
 		GUIPlayModeCanvas.SetActive(false);
 		gameOverPanel.SetActive(true);
 	}
@@ -245,7 +245,7 @@ public class GUIManager2 : MonoBehaviour
 	
 	void TimeOverWait()
 	{
-		timeScaleHalf();
+		timeScaleSlow();
 		GUIPlayModeCanvas.SetActive(false);
 		timeOverPanel.SetActive(true);
 	}
@@ -286,7 +286,7 @@ public class GUIManager2 : MonoBehaviour
 		Time.timeScale = 0;
 	}
 	
-	void timeScaleHalf()
+	void timeScaleSlow()
 	{
 		Time.timeScale = 0.2f;
 	}
