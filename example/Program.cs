@@ -34,28 +34,28 @@ public static class Host
 
 	public static string Run(string line)
 	{
-		var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		if (w.Length == 0)
+		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
 		{
 			return Status();
 		}
-		switch (w[0])
+		switch (words[0])
 		{
 			case "set":
-				if (int.TryParse(w[2], out var value))
+				if (int.TryParse(words[2], out var value))
 				{
-					PlayerPrefs.SetInt(w[1], value);
+					PlayerPrefs.SetInt(words[1], value);
 				}
 				else
 				{
-					PlayerPrefs.SetString(w[1], w[2]);
+					PlayerPrefs.SetString(words[1], words[2]);
 				}
 				break;
 			case "load":
-				Application.LoadLevel(w[1]);
+				Application.LoadLevel(words[1]);
 				break;
 			case "wait":
-				for (int n = (int)Math.Round(float.Parse(w[1]) * 10); n > 0; n--)
+				for (int n = (int)Math.Round(float.Parse(words[1]) * 10); n > 0; n--)
 				{
 					Engine.Frame(0.1f);
 					clock += 0.1f;
@@ -63,14 +63,14 @@ public static class Host
 				break;
 			default:
 				var method = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
-				var script = Engine.Active.SelectMany(g => g.components).FirstOrDefault(c => c is MonoBehaviour && c.GetType().GetMethod(w[0], method) != null);
+				var script = Engine.Active.SelectMany(g => g.components).FirstOrDefault(c => c is MonoBehaviour && c.GetType().GetMethod(words[0], method) != null);
 				if (script == null)
 				{
-					Console.WriteLine($"no button or trigger '{w[0]}' in this scene");
+					Console.WriteLine($"no button or trigger '{words[0]}' in this scene");
 				}
 				else
 				{
-					Engine.Send(script, w[0], w.Skip(1).Select(a => (object)float.Parse(a)).ToArray());
+					Engine.Send(script, words[0], words.Skip(1).Select(a => (object)float.Parse(a)).ToArray());
 				}
 				break;
 		}
@@ -138,9 +138,9 @@ public static class Host
 			camera.enabled = false;
 			var timer = Make("Timer", canvas).AddComponent<Animator>();
 			timer.enabled = false;
-			var clock = Make("Clock", timer.transform);
-			clock.AddComponent<Image>();
-			clock.AddComponent<Timer2>().timerValue = Enumerable.Repeat(50f, 12).ToArray();
+			var clockFace = Make("Clock", timer.transform);
+			clockFace.AddComponent<Image>();
+			clockFace.AddComponent<Timer2>().timerValue = Enumerable.Repeat(50f, 12).ToArray();
 			var manager = Make("GameManager").AddComponent<GameManager2>();
 			manager.level = Routes("CircleRoute");
 			manager.CheckPointLevel = Routes("CheckpointRoute");
